@@ -1,0 +1,64 @@
+using UnityEngine;
+using TMPro;
+using System;
+
+/// <summary>
+/// Donation screen. It swaps places with menuObj and closes on the Android back key while shown.
+/// </summary>
+public class BitcoinDonateMenu : MonoBehaviour
+{
+    [SerializeField]
+    private TextMeshProUGUI percentAdFreeText;
+    [SerializeField]
+    private TextMeshProUGUI btcAddressText;
+    [SerializeField]
+    private BtcDonationController btcDonationController;
+    [SerializeField]
+    private GameObject menuObj;
+
+    public static Action OnAddressCopied;
+
+    private void Start()
+    {
+        // These texts are read once at start, so later changes to the donated percent don't reach
+        // them.
+        percentAdFreeText.text = btcDonationController.GetPercentDonated() + "% ad-free";
+        btcAddressText.text = btcDonationController.GetAddress();
+    }
+
+    public void Activate()
+    {
+        menuObj.SetActive(false);
+        gameObject.SetActive(true);
+    }
+
+    public void Deactivate()
+    {
+        menuObj.SetActive(true);
+        gameObject.SetActive(false);
+    }
+
+    public void CopyAddressIntoMemory()
+    {
+        UniClipboard.SetText(btcDonationController.GetAddress());
+        // Listeners are optional; nothing is raised when none are subscribed.
+        OnAddressCopied?.Invoke();
+    }
+
+    private void OnEnable()
+    {
+        // Subscribed only while enabled, so the back key closes this screen only when it is
+        // showing.
+        AndroidEscape.OnEscapePressed += EscapePressed;
+    }
+
+    private void OnDisable()
+    {
+        AndroidEscape.OnEscapePressed -= EscapePressed;
+    }
+
+    private void EscapePressed()
+    {
+        Deactivate();
+    }
+}

@@ -1,0 +1,34 @@
+using UnityEngine;
+
+/// <summary>
+/// Hides one object and, if it is set, shows another in its place.
+/// </summary>
+[System.Serializable]
+public class EscapePair
+{
+    [SerializeField] private GameObject objectToHide;
+    [SerializeField] private GameObject objectToShow;
+
+    public void Hide()
+    {
+        
+        // ReferenceEquals checks for a truly empty field, leaving an optional object to show.
+        if (ReferenceEquals(objectToShow, null))
+        {
+        }
+        else
+        {
+            objectToShow.SetActive(true);
+        }
+        objectToHide.SetActive(false);
+    }
+
+
+    /// <summary>
+    /// The pair counts as open while the object it hides is active.
+    /// </summary>
+    public bool IsActive()
+    {
+        return objectToHide.activeSelf;
+    }
+}
