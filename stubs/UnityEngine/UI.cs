@@ -1,0 +1,102 @@
+// Stand-in for Unity's UI (UnityEngine.UI, UnityEngine.EventSystems) and TextMesh Pro (TMPro):
+// the elements keep their colour, sprite, texture and text; the host delivers pointer events to the
+// handler interfaces and clicks to Button.onClick.
+using System;
+using UnityEngine.Events;
+
+namespace UnityEngine.UI
+{
+    public class Graphic : MonoBehaviour
+    {
+        public Color color = Color.white;
+    }
+
+    public class Image : Graphic
+    {
+        public Sprite sprite;
+    }
+
+    public class RawImage : Graphic
+    {
+        public Texture texture;
+    }
+
+    public class Text : Graphic
+    {
+        public string text = string.Empty;
+    }
+
+    public class Button : MonoBehaviour
+    {
+        [Serializable]
+        public class ButtonClickedEvent : UnityEvent { }
+
+        public ButtonClickedEvent onClick = new ButtonClickedEvent();
+    }
+
+    public class InputField : MonoBehaviour
+    {
+        public string text = string.Empty;
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public class BaseEventData
+    {
+        public BaseEventData(EventSystem eventSystem) { }
+    }
+
+    public class PointerEventData : BaseEventData
+    {
+        public Vector2 position;
+
+        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+    }
+
+    public interface IEventSystemHandler { }
+
+    public interface IPointerDownHandler : IEventSystemHandler
+    {
+        void OnPointerDown(PointerEventData eventData);
+    }
+
+    public interface IPointerUpHandler : IEventSystemHandler
+    {
+        void OnPointerUp(PointerEventData eventData);
+    }
+
+    public interface IPointerClickHandler : IEventSystemHandler
+    {
+        void OnPointerClick(PointerEventData eventData);
+    }
+
+    public class EventSystem : MonoBehaviour
+    {
+        public static EventSystem current { get; set; }
+
+        /// <summary>
+        /// Whether the pointer is over an active UI element, as the host tracks it.
+        /// </summary>
+        public static bool PointerOverUi { get; set; }
+
+        public bool IsPointerOverGameObject() => PointerOverUi;
+        public bool IsPointerOverGameObject(int pointerId) => PointerOverUi;
+    }
+}
+
+namespace TMPro
+{
+    using UnityEngine;
+
+    public class TextMeshProUGUI : UnityEngine.UI.Graphic
+    {
+        public string text = string.Empty;
+
+        public float alpha
+        {
+            get { return color.a; }
+            set { color = new Color(color.r, color.g, color.b, value); }
+        }
+    }
+}
