@@ -138,6 +138,11 @@ namespace UnityEngine
 
     public class ParticleSystemRenderer : Renderer { }
 
+    public struct Bounds
+    {
+        public Vector3 center;
+    }
+
     public struct RaycastHit
     {
         public Collider collider;
@@ -153,6 +158,7 @@ namespace UnityEngine
         public bool isTrigger;
 
         internal abstract Vector3 WorldCenter { get; }
+        public Bounds bounds => new Bounds { center = WorldCenter };
         internal abstract bool Raycast(Ray ray, out float distance);
         internal abstract Vector3 ClosestPoint(Vector3 point);
     }

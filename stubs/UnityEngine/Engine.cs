@@ -109,8 +109,16 @@ namespace UnityEngine
 
             foreach (Component c in LiveComponents())
             {
-                if (c is MonoBehaviour && c.enableCalled && c.started && !c.destroyed)
-                    Call(c, "Update");
+                if (c is MonoBehaviour && c.enableCalled && !c.destroyed)
+                {
+                    if (!c.started)
+                    {
+                        c.started = true;
+                        Call(c, "Start");
+                    }
+                    if (c.enableCalled && !c.destroyed)
+                        Call(c, "Update");
+                }
             }
 
             ResumeCoroutines(false);

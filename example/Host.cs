@@ -1,0 +1,258 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+/// <summary>
+/// Does Unity's part: builds the scenes by name, runs the frames in real time and turns a player's
+/// typed commands into input. The program and the tests both drive the game through Execute.
+/// </summary>
+public class Host
+{
+    private const float FrameTime = 1f / 30f;
+
+    private readonly Stopwatch clock = Stopwatch.StartNew();
+    private double lastFrame;
+
+    public bool Quit { get; private set; }
+
+    public Host(TextWriter output, string dataDirectory, int? seed = null)
+    {
+        Engine.Output = output;
+        Engine.Reset();
+        Application.persistentDataPath = dataDirectory;
+        Application.QuitRequested = false;
+        if (seed.HasValue)
+            UnityEngine.Random.InitState(seed.Value);
+        Engine.SceneBuilder = BuildScene;
+        Engine.LoadScene("Menu");
+        RunFrame();
+    }
+
+    private static void BuildScene(string name)
+    {
+        switch (name)
+        {
+            case "Menu":
+                MenuScene.Build();
+                break;
+            default:
+                UnityEngine.Debug.Log("Scene " + name + " is not built by this host yet; it is empty.");
+                break;
+        }
+    }
+
+    /// <summary>
+    /// Closes the app: every object is destroyed, as when the player leaves the game.
+    /// </summary>
+    public void Close() => Engine.Reset();
+
+    /// <summary>
+    /// Runs one frame, waiting for its time to come, so the scripts' clocks move in real time.
+    /// </summary>
+    public void RunFrame()
+    {
+        double wait = lastFrame + FrameTime - clock.Elapsed.TotalSeconds;
+        if (wait > 0)
+            System.Threading.Thread.Sleep(TimeSpan.FromSeconds(wait));
+        double now = clock.Elapsed.TotalSeconds;
+        Engine.RunFrame((float)Math.Min(now - lastFrame, 0.1));
+        lastFrame = now;
+        Quit |= Application.QuitRequested;
+    }
+
+    public void Wait(double seconds)
+    {
+        double end = clock.Elapsed.TotalSeconds + seconds;
+        while (clock.Elapsed.TotalSeconds < end)
+            RunFrame();
+    }
+
+    public void Execute(string line)
+    {
+        string[] words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0)
+            return;
+        string argument = words.Length > 1 ? words[1] : null;
+        switch (words[0])
+        {
+            case "press": Pointer(argument, true, true); break;
+            case "hold": Pointer(argument, true, false); break;
+            case "release": Pointer(argument, false, true); break;
+            case "tap": TapObject(argument); break;
+            case "tapat": Tap(new Vector3(Number(argument), Number(words[2]), 0)); break;
+            case "type": TypeText(argument, words.Length > 2 ? words[2] : string.Empty); break;
+            case "back": Input.PressKey(KeyCode.Escape); RunFrame(); break;
+            case "swipe": Swipe(argument == "left" ? -300f : 300f); break;
+            case "wait": Wait(Number(argument)); break;
+            case "tilt": Input.deviceOrientation = argument == "flat" ? DeviceOrientation.FaceUp : DeviceOrientation.Portrait; RunFrame(); break;
+            case "rotate": Rotate(argument == "landscape"); break;
+            case "screen": PrintScreen(); break;
+            case "state": PrintState(); break;
+            case "quit": Quit = true; break;
+            default: Print("unknown command: " + line); break;
+        }
+    }
+
+    private static float Number(string text) => float.Parse(text, CultureInfo.InvariantCulture);
+
+    private static void Print(string line) => Engine.Print(line);
+
+    private static GameObject FindUi(string name) =>
+        Engine.Objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy && o.transform is RectTransform);
+
+    private static IEnumerable<T> Handlers<T>(GameObject go) =>
+        go.GetComponents<T>().Where(h => !(h is Behaviour b) || b.isActiveAndEnabled).ToList();
+
+    private void Pointer(string name, bool down, bool up)
+    {
+        GameObject element = FindUi(name);
+        if (element == null)
+        {
+            Print("no element on screen named " + name);
+            return;
+        }
+        Input.mousePosition = element.transform.position;
+        var data = new PointerEventData(EventSystem.current) { position = element.transform.position };
+        try
+        {
+            if (down)
+                foreach (IPointerDownHandler handler in Handlers<IPointerDownHandler>(element))
+                    handler.OnPointerDown(data);
+            if (up)
+                foreach (IPointerUpHandler handler in Handlers<IPointerUpHandler>(element))
+                    handler.OnPointerUp(data);
+            if (down && up)
+            {
+                foreach (IPointerClickHandler handler in Handlers<IPointerClickHandler>(element))
+                    handler.OnPointerClick(data);
+                foreach (Button button in Handlers<Button>(element))
+                    button.onClick.Invoke();
+            }
+        }
+        catch (Exception e)
+        {
+            Print("exception: " + e);
+        }
+        RunFrame();
+    }
+
+    private void TapObject(string name)
+    {
+        GameObject target = Engine.Objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy && !(o.transform is RectTransform));
+        if (target == null || Camera.main == null)
+        {
+            Print("no object in view named " + name);
+            return;
+        }
+        Collider collider = target.GetComponent<Collider>();
+        Tap(Camera.main.WorldToScreenPoint(collider != null ? collider.bounds.center : target.transform.position));
+    }
+
+    private void Tap(Vector3 screenPoint)
+    {
+        Input.PressMouse(screenPoint);
+        RunFrame();
+    }
+
+    private void TypeText(string name, string text)
+    {
+        InputField field = FindUi(name)?.GetComponent<InputField>();
+        if (field == null)
+        {
+            Print("no input field on screen named " + name);
+            return;
+        }
+        field.text = text;
+        RunFrame();
+    }
+
+    /// <summary>
+    /// One finger: down, moved, up over three frames.
+    /// </summary>
+    private void Swipe(float distance)
+    {
+        var start = new Vector2(Screen.width / 2f, Screen.height / 2f);
+        Input.AddTouch(new Touch { position = start, phase = TouchPhase.Began });
+        RunFrame();
+        Input.AddTouch(new Touch { position = start + new Vector2(distance, 0), phase = TouchPhase.Moved });
+        RunFrame();
+        Input.AddTouch(new Touch { position = start + new Vector2(distance, 0), phase = TouchPhase.Ended });
+        RunFrame();
+    }
+
+    /// <summary>
+    /// Turns the screen where autorotation allows it; every screen-sized canvas takes the new size.
+    /// </summary>
+    private void Rotate(bool landscape)
+    {
+        bool allowed = landscape ? Screen.autorotateToLandscapeLeft : Screen.autorotateToPortrait;
+        if (!allowed || (Screen.width > Screen.height) == landscape)
+        {
+            Print("screen stays as it is");
+            RunFrame();
+            return;
+        }
+        var oldSize = new Vector2(Screen.width, Screen.height);
+        (Screen.width, Screen.height) = (Screen.height, Screen.width);
+        foreach (GameObject root in Engine.Objects.Where(o => o.transform.parent == null && o.transform is RectTransform))
+        {
+            var rect = (RectTransform)root.transform;
+            if (rect.sizeDelta == oldSize)
+            {
+                rect.localPosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
+                rect.sizeDelta = new Vector2(Screen.width, Screen.height);
+            }
+        }
+        Print("screen rotated to " + (landscape ? "landscape" : "portrait"));
+        RunFrame();
+    }
+
+    private void PrintScreen()
+    {
+        Print("screen (" + Engine.ActiveScene + "):");
+        foreach (GameObject root in Engine.Objects.Where(o => o.transform.parent == null && o.activeInHierarchy && o.transform is RectTransform))
+            PrintElement(root.transform, 1);
+    }
+
+    private static void PrintElement(Transform element, int depth)
+    {
+        string line = new string(' ', depth * 2) + element.name;
+        if (element.GetComponent<TextMeshProUGUI>() is TextMeshProUGUI label)
+            line += " \"" + label.text + "\"" + (label.alpha < 1f ? " alpha " + label.alpha.ToString("0.00", CultureInfo.InvariantCulture) : "");
+        if (element.GetComponent<InputField>() is InputField field)
+            line += " [" + field.text + "]";
+        if (element.GetComponent<Image>() is Image image)
+        {
+            if (image.sprite != null)
+                line += " <" + image.sprite.name + ">";
+            if (image.color.a < 1f)
+                line += " alpha " + image.color.a.ToString("0.00", CultureInfo.InvariantCulture);
+        }
+        if (element.GetComponent<CanvasGroup>() is CanvasGroup group && group.alpha < 1f)
+            line += " alpha " + group.alpha.ToString("0.00", CultureInfo.InvariantCulture);
+        Vector3 position = element.position;
+        if (position.x < 0 || position.x > Screen.width || position.y < 0 || position.y > Screen.height)
+            line += " (off screen)";
+        Print(line);
+        foreach (Transform child in element)
+        {
+            if (child.gameObject.activeSelf)
+                PrintElement(child, depth + 1);
+        }
+    }
+
+    private static void PrintState()
+    {
+        Print("state:");
+        Print("  scene " + Engine.ActiveScene);
+        foreach (var pair in PlayerPrefs.All().OrderBy(p => p.Key, StringComparer.Ordinal))
+            Print("  " + pair.Key + " " + pair.Value);
+    }
+}

@@ -1,0 +1,46 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// Drives the game through the host as a player would, and keeps what it printed.
+/// </summary>
+public sealed class Player : IDisposable
+{
+    private readonly string dataDirectory = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+    private StringWriter output;
+
+    public Host Host { get; private set; }
+
+    public Player() => Launch();
+
+    /// <summary>
+    /// Closes the app and starts it again on the same saves.
+    /// </summary>
+    public void Launch()
+    {
+        Host?.Close();
+        output = new StringWriter();
+        Host = new Host(output, dataDirectory, 1);
+    }
+
+    /// <summary>
+    /// Runs the commands and returns what they printed.
+    /// </summary>
+    public string Do(params string[] commands)
+    {
+        output.GetStringBuilder().Clear();
+        foreach (string command in commands)
+            Host.Execute(command);
+        return output.ToString();
+    }
+
+    public string Screen() => Do("screen");
+
+    public void Dispose()
+    {
+        Host.Close();
+        if (Directory.Exists(dataDirectory))
+            Directory.Delete(dataDirectory, true);
+    }
+}
