@@ -4,10 +4,13 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using MalbersAnimations;
+using MalbersAnimations.Utilities;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using Vuforia;
 
 /// <summary>
 /// Does Unity's part: builds the scenes by name, runs the frames in real time and turns a player's
@@ -28,6 +31,11 @@ public class Host
         Engine.Reset();
         Application.persistentDataPath = dataDirectory;
         Application.QuitRequested = false;
+        Input.deviceOrientation = DeviceOrientation.Portrait;
+        Screen.width = 1080;
+        Screen.height = 1920;
+        UserDefinedTargetBuildingBehaviour.CameraFrameQuality = ImageTargetBuilder.FrameQuality.FRAME_QUALITY_NONE;
+        TrackableBehaviour.SetTargetInView(false);
         if (seed.HasValue)
             UnityEngine.Random.InitState(seed.Value);
         Engine.SceneBuilder = BuildScene;
@@ -42,8 +50,8 @@ public class Host
             case "Menu":
                 MenuScene.Build();
                 break;
-            default:
-                UnityEngine.Debug.Log("Scene " + name + " is not built by this host yet; it is empty.");
+            case "Game":
+                GameScene.Build();
                 break;
         }
     }
@@ -67,6 +75,15 @@ public class Host
         Quit |= Application.QuitRequested;
     }
 
+    /// <summary>
+    /// A few frames after a command, as a player takes a moment before the next one.
+    /// </summary>
+    private void Settle()
+    {
+        for (int i = 0; i < 3; i++)
+            RunFrame();
+    }
+
     public void Wait(double seconds)
     {
         double end = clock.Elapsed.TotalSeconds + seconds;
@@ -88,16 +105,30 @@ public class Host
             case "tap": TapObject(argument); break;
             case "tapat": Tap(new Vector3(Number(argument), Number(words[2]), 0)); break;
             case "type": TypeText(argument, words.Length > 2 ? words[2] : string.Empty); break;
-            case "back": Input.PressKey(KeyCode.Escape); RunFrame(); break;
+            case "back": Input.PressKey(KeyCode.Escape); Settle(); break;
             case "swipe": Swipe(argument == "left" ? -300f : 300f); break;
             case "wait": Wait(Number(argument)); break;
-            case "tilt": Input.deviceOrientation = argument == "flat" ? DeviceOrientation.FaceUp : DeviceOrientation.Portrait; RunFrame(); break;
+            case "quality": Quality(argument); break;
+            case "track": TrackableBehaviour.SetTargetInView(argument == "found"); Settle(); break;
+            case "tilt": Input.deviceOrientation = argument == "flat" ? DeviceOrientation.FaceUp : DeviceOrientation.Portrait; Settle(); break;
             case "rotate": Rotate(argument == "landscape"); break;
             case "screen": PrintScreen(); break;
             case "state": PrintState(); break;
             case "quit": Quit = true; break;
             default: Print("unknown command: " + line); break;
         }
+    }
+
+    private void Quality(string level)
+    {
+        UserDefinedTargetBuildingBehaviour.CameraFrameQuality = level switch
+        {
+            "low" => ImageTargetBuilder.FrameQuality.FRAME_QUALITY_LOW,
+            "medium" => ImageTargetBuilder.FrameQuality.FRAME_QUALITY_MEDIUM,
+            "high" => ImageTargetBuilder.FrameQuality.FRAME_QUALITY_HIGH,
+            _ => ImageTargetBuilder.FrameQuality.FRAME_QUALITY_NONE
+        };
+        Settle();
     }
 
     private static float Number(string text) => float.Parse(text, CultureInfo.InvariantCulture);
@@ -140,7 +171,7 @@ public class Host
         {
             Print("exception: " + e);
         }
-        RunFrame();
+        Settle();
     }
 
     private void TapObject(string name)
@@ -158,7 +189,7 @@ public class Host
     private void Tap(Vector3 screenPoint)
     {
         Input.PressMouse(screenPoint);
-        RunFrame();
+        Settle();
     }
 
     private void TypeText(string name, string text)
@@ -170,7 +201,7 @@ public class Host
             return;
         }
         field.text = text;
-        RunFrame();
+        Settle();
     }
 
     /// <summary>
@@ -196,7 +227,7 @@ public class Host
         if (!allowed || (Screen.width > Screen.height) == landscape)
         {
             Print("screen stays as it is");
-            RunFrame();
+            Settle();
             return;
         }
         var oldSize = new Vector2(Screen.width, Screen.height);
@@ -211,7 +242,7 @@ public class Host
             }
         }
         Print("screen rotated to " + (landscape ? "landscape" : "portrait"));
-        RunFrame();
+        Settle();
     }
 
     private void PrintScreen()
@@ -219,6 +250,36 @@ public class Host
         Print("screen (" + Engine.ActiveScene + "):");
         foreach (GameObject root in Engine.Objects.Where(o => o.transform.parent == null && o.activeInHierarchy && o.transform is RectTransform))
             PrintElement(root.transform, 1);
+        List<GameObject> solids = Engine.Objects
+            .Where(o => o.activeInHierarchy && o.GetComponents<Collider>().Any(c => c.enabled && !c.isTrigger))
+            .ToList();
+        if (solids.Count == 0)
+            return;
+        Print("in view:");
+        foreach (GameObject solid in solids)
+            Print("  " + SceneObjectLine(solid));
+    }
+
+    /// <summary>
+    /// A scene object as the camera shows it: where it stands, its materials, what it does.
+    /// </summary>
+    private static string SceneObjectLine(GameObject solid)
+    {
+        string line = solid.name + " at " + solid.transform.position;
+        if (solid.GetComponent<MaterialChanger>() is MaterialChanger materials)
+            line += " materials " + materials.GetMaterial(0) + "," + materials.GetMaterial(1);
+        if (solid.GetComponent<Animal>() is Animal animal)
+        {
+            line += animal.IsInAir ? " flying" : " on the ground";
+            if (animal.CurrentAnimState.tagHash != Animator.StringToHash("Idle"))
+                line += " acting";
+        }
+        foreach (Transform child in solid.transform)
+        {
+            if (child.gameObject.activeSelf && child.GetComponent<Collider>() == null && child.childCount == 0 && child.name == "Hearts")
+                line += " with hearts";
+        }
+        return line;
     }
 
     private static void PrintElement(Transform element, int depth)
@@ -232,6 +293,9 @@ public class Host
         {
             if (image.sprite != null)
                 line += " <" + image.sprite.name + ">";
+            Color32 colour = image.color;
+            if (colour.r != 255 || colour.g != 255 || colour.b != 255)
+                line += $" #{colour.r:X2}{colour.g:X2}{colour.b:X2}";
             if (image.color.a < 1f)
                 line += " alpha " + image.color.a.ToString("0.00", CultureInfo.InvariantCulture);
         }

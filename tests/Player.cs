@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -36,6 +37,21 @@ public sealed class Player : IDisposable
     }
 
     public string Screen() => Do("screen");
+
+    /// <summary>
+    /// From the first start to the Game scene: the menu tutorial, Play and the first egg.
+    /// </summary>
+    public string StartGame() =>
+        Do("press TutorialNextBtn", "press TutorialNextBtn", "press TutorialNextBtn", "press TutorialNextBtn",
+            "press PlayBtn", "press ChooseEggBtn", "wait 0.3");
+
+    /// <summary>
+    /// Scans the table, builds the target and sees it.
+    /// </summary>
+    public string BuildTarget() => Do("quality high", "tilt flat", "press BuildTargetBtn", "track found");
+
+    public T Find<T>(string objectName) where T : Component =>
+        Engine.Objects.First(o => o.name == objectName).GetComponent<T>();
 
     public void Dispose()
     {

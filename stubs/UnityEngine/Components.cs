@@ -281,6 +281,9 @@ namespace UnityEngine
             {
                 foreach (Collider other in colliders.Where(c => c != trigger && c.gameObject != trigger.gameObject))
                 {
+                    // As in Unity, one of the two needs a Rigidbody.
+                    if (trigger.GetComponent<Rigidbody>() == null && other.GetComponent<Rigidbody>() == null)
+                        continue;
                     Vector3 probe = other.ClosestPoint(trigger.WorldCenter);
                     if (Vector3.Distance(trigger.ClosestPoint(probe), probe) > 1e-4f)
                         continue;

@@ -42,6 +42,8 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.EventSystems
 {
+    using System.Collections.Generic;
+
     public class BaseEventData
     {
         public BaseEventData(EventSystem eventSystem) { }
@@ -69,6 +71,39 @@ namespace UnityEngine.EventSystems
     public interface IPointerClickHandler : IEventSystemHandler
     {
         void OnPointerClick(PointerEventData eventData);
+    }
+
+    public enum EventTriggerType
+    {
+        PointerDown,
+        PointerUp
+    }
+
+    /// <summary>
+    /// Calls the scene's callbacks for the pointer events it lists.
+    /// </summary>
+    public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
+    {
+        [Serializable]
+        public class Entry
+        {
+            public EventTriggerType eventID;
+            public UnityEvent callback = new UnityEvent();
+        }
+
+        public List<Entry> triggers = new List<Entry>();
+
+        private void Execute(EventTriggerType id)
+        {
+            foreach (Entry entry in triggers)
+            {
+                if (entry.eventID == id)
+                    entry.callback.Invoke();
+            }
+        }
+
+        public void OnPointerDown(PointerEventData eventData) => Execute(EventTriggerType.PointerDown);
+        public void OnPointerUp(PointerEventData eventData) => Execute(EventTriggerType.PointerUp);
     }
 
     public class EventSystem : MonoBehaviour
