@@ -215,6 +215,7 @@ public class GameScene
         var steps = dragon.AddComponent<StepsManager>();
         dragon.AddComponent<DragonStepActivator>().Set("stepManager", steps);
         var dragonAnimator = dragon.AddComponent<Animator>().Clips(("Idle", 1f));
+        dragonAnimator.AddClip("Level Up", 2f, new AnimationEvent(0.5f, "PlayPirouetteSound"));
         var dragonAudio = dragon.AddComponent<AudioSource>();
         dragon.AddComponent<DragonSoundController>().Set("pirouetteSound", Sound("pirouette")).Set("audioSource", dragonAudio);
         movement = dragon.AddComponent<DragonMovementController>()
@@ -226,6 +227,7 @@ public class GameScene
         dragonHead = Obj("DragonHead", dragon.transform).transform;
         dragonHead.localPosition = new Vector3(0, 0.15f, 0.2f);
         GameObject hearts = Obj("Hearts", dragon.transform, false);
+        hearts.AddComponent<LookAtCamera>().Set("lookAtCamera", arCamera);
         var hearts_ = dragon.AddComponent<HeartsController>()
             .Set("heartsGO", hearts)
             .Set("heartsRenderer", hearts.AddComponent<ParticleSystemRenderer>())

@@ -318,5 +318,8 @@ public class Host
         Print("  scene " + Engine.ActiveScene);
         foreach (var pair in PlayerPrefs.All().OrderBy(p => p.Key, StringComparer.Ordinal))
             Print("  " + pair.Key + " " + pair.Value);
+        MeatController meat = Engine.Objects.Select(o => o.GetComponent<MeatController>()).FirstOrDefault(m => m != null);
+        if (meat != null)
+            Print("  meat in hand " + meat.GetCurrentMeats());
     }
 }

@@ -15,6 +15,7 @@ public static class MenuScene
     {
         BuildPersistentRoot();
         BuildSound();
+        Obj("Analytics").AddComponent<TableDragonAnalytics>();
         Obj("OrientationLocker").AddComponent<ScreenOrientationLocker>().Set("targetOrientation", ScreenOrientation.Portrait);
 
         GameObject canvas = Canvas("MenuCanvas");

@@ -36,9 +36,8 @@ public class ScoreTextUpdater : MonoBehaviour
         {
             // A zero updateDelay divides by zero, giving infinite progress, which jumps straight
             // to the target.
-            currentProgress += Time.deltaTime / UpdateDelay;
-            // Progress can overshoot 1 on the last frame, so the shown value can pass the target
-            // slightly and stay there.
+            currentProgress = Mathf.Min(currentProgress + Time.deltaTime / UpdateDelay, 1);
+            // Clamped to 1, so the last frame lands exactly on the target.
             currentScore = startScore + (int)(scoreDifference * currentProgress);
             WriteScoreToText(currentScore);
         }

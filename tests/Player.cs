@@ -50,6 +50,24 @@ public sealed class Player : IDisposable
     /// </summary>
     public string BuildTarget() => Do("quality high", "tilt flat", "press BuildTargetBtn", "track found");
 
+    /// <summary>
+    /// Taps the screen where the camera sees a point of the table.
+    /// </summary>
+    public string TapTable(float x, float z)
+    {
+        Vector3 point = Camera.main.WorldToScreenPoint(new Vector3(x, 0, z));
+        return Do(FormattableString.Invariant($"tapat {point.x} {point.y}"));
+    }
+
+    /// <summary>
+    /// Into the Game scene with the game tutorial already done, the egg hatched and the target seen.
+    /// </summary>
+    public string Hatch()
+    {
+        PlayerPrefs.SetInt("tutorialCompleted", 1);
+        return StartGame() + BuildTarget() + Do("tap Egg", "tap Egg", "tap Egg", "tap Egg", "tap Egg", "wait 0.3");
+    }
+
     public T Find<T>(string objectName) where T : Component =>
         Engine.Objects.First(o => o.name == objectName).GetComponent<T>();
 

@@ -38,11 +38,17 @@ namespace MalbersAnimations
         /// </summary>
         public void Move(Vector3 direction) => moveDirection = direction;
 
+        /// <summary>
+        /// Plays the action's animator state too, where the animator has one.
+        /// </summary>
         public void SetAction(string actionName)
         {
             actionTag = actionName;
             actionTimeLeft = actionLength;
             Debug.Log("animal action: " + actionName);
+            Animator animator = GetComponent<Animator>();
+            if (animator != null && animator.HasState(0, Animator.StringToHash(actionName)))
+                animator.Play(actionName);
         }
 
         public void SetAction(int actionId) => SetAction("Action " + actionId);

@@ -353,6 +353,8 @@ namespace UnityEngine
             StartClip(clip);
         }
 
+        public bool HasState(int layerIndex, int stateID) => clips.Any(c => StringToHash(c.name) == stateID);
+
         public void StopPlayback() { }
 
         internal void Restart()
