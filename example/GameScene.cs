@@ -73,6 +73,7 @@ public class GameScene
         BuildTreasureUi();
         BuildLevelAndBonusUi();
         BuildTutorial();
+        BuildAchievementPopup();
         BuildInputAndEscape();
     }
 
@@ -688,6 +689,23 @@ public class GameScene
             Step<TutorialStepMoments>("TutorialMoments", "Share the moments with your dragon", screenshotButton, 2f).Set("hideAfter", 5f)
         };
         Obj("TutorialController").AddComponent<TutorialController>().Set("tutorialSteps", steps);
+    }
+
+    private void BuildAchievementPopup()
+    {
+        GameObject achievementCanvas = Ui("AchievementCanvas", canvas.transform);
+        GameObject popup = Ui("AchievementPopup", achievementCanvas.transform, false);
+        var animator = popup.AddComponent<Animator>();
+        animator.AddClip("AchievementPopUp", 0.5f, new AnimationEvent(0.5f, "PopUpAnimationEnded"));
+        animator.AddClip("AchievementHide", 0.5f, new AnimationEvent(0.5f, "HideAnimationEnded"));
+        var view = popup.AddComponent<AchievementView>()
+            .Set("achievementTitleText", Label("AchievementPopupTitle", popup.transform))
+            .Set("backgroundImage", popup.AddComponent<Image>())
+            .Set("gems", Enumerable.Range(0, 4).Select(i => Picture("PopupGem" + i, popup.transform).gameObject).ToList())
+            .Set("animator", animator)
+            .Set("hideAchievementDelay", 3f);
+        achievementCanvas.AddComponent<AchievementCanvas>().Set("achievementView", view);
+        Obj("AchievementGoldClaimer").AddComponent<AchievementGoldClaimer>().Set("goldController", gold);
     }
 
     private void BuildInputAndEscape()

@@ -16,6 +16,8 @@ public static class MenuScene
         BuildPersistentRoot();
         BuildSound();
         Obj("Analytics").AddComponent<TableDragonAnalytics>();
+        Obj("AchievementsController").AddComponent<AchievementsController>().Set("achievements", AchievementAssets.Load());
+        Obj("GooglePlayController").AddComponent<GooglePlayController>();
         Obj("OrientationLocker").AddComponent<ScreenOrientationLocker>().Set("targetOrientation", ScreenOrientation.Portrait);
 
         GameObject canvas = Canvas("MenuCanvas");
@@ -31,6 +33,7 @@ public static class MenuScene
         Button("PlayBtn", basicMenu.transform, menuController.ClickOnPlay);
         ChangeMenuButton("InfoBtn", basicMenu.transform, basicMenu, infoPanel);
 
+        BuildAchievementMenu(canvas.transform, basicMenu);
         BuildTutorial(canvas.transform, basicMenu);
         BuildEggSelecter(eggPanel, menuController);
         BuildInfoPanel(infoPanel, basicMenu);
@@ -157,5 +160,36 @@ public static class MenuScene
         GameObject deleteButton = Button("DeleteSavesBtn", infoPanel.transform);
         deleteButton.GetComponent<Button>().onClick.AddListener(deleteButton.AddComponent<DeleteAllPlayerPrefs>().DeleteAllPrefs);
         ChangeMenuButton("InfoCloseBtn", infoPanel.transform, infoPanel, basicMenu);
+    }
+
+    private static void BuildAchievementMenu(Transform canvas, GameObject basicMenu)
+    {
+        GameObject panel = Ui("AchievementMenu", canvas, false);
+        GameObject list = Ui("AchievementList", panel.transform);
+        GameObject logo = Picture("AchievementLogo", panel.transform).gameObject;
+        GameObject descriptionObject = Ui("AchievementDescription", panel.transform, false);
+        var description = descriptionObject.AddComponent<AchievementDescription>()
+            .Set("achievementLogo", logo)
+            .Set("achievementTitle", Label("AchievementTitle", descriptionObject.transform))
+            .Set("achievementDescription", Label("AchievementDescriptionText", descriptionObject.transform));
+
+        GameObject item = Engine.CreateAsset("AchievementItem", typeof(RectTransform));
+        var gems = new List<Image>();
+        for (int i = 0; i < 4; i++)
+        {
+            GameObject gem = Ui("Gem" + i, item.transform);
+            gems.Add(gem.AddComponent<Image>());
+            gems[i].sprite = Asset<Sprite>("gem-" + i);
+        }
+        item.AddComponent<AchievementMenuItem>().Set("gems", gems);
+
+        var menu = panel.AddComponent<AchievementMenu>()
+            .Set("achievementPrefab", item.GetComponent<AchievementMenuItem>())
+            .Set("achievementParent", list.transform)
+            .Set("basicMenu", basicMenu)
+            .Set("achievementMenu", panel)
+            .Set("achievementDescription", description);
+        Button("AchievementsBtn", basicMenu.transform, menu.Activate);
+        Button("AchievementsBackBtn", panel.transform, menu.Deactivate);
     }
 }

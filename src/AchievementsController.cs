@@ -46,8 +46,8 @@ public class AchievementsController : MonoBehaviour
     }
 
     /// <summary>
-    /// Subscriptions are made on enable and never removed in this class, so each re-enable adds
-    /// another handler and one event then counts more than once.
+    /// Subscriptions are made on enable and removed on disable, so a copy that destroys itself
+    /// leaves no handler behind.
     /// </summary>
     void OnEnable()
     {
@@ -61,6 +61,20 @@ public class AchievementsController : MonoBehaviour
         TreasuresController.OnUpgradeTreasure += IncreaseTreasure;
         MeatController.OnUpgradeMeat += IncreaseMeat;
         LevelController.OnLevelUp += IncreaseLevel;
+    }
+
+    void OnDisable()
+    {
+        EggCracker.OnCrackOpenEgg -= IncreaseCrackEgg;
+        AnimationController.OnPetDragon -= IncreasePetDragon;
+        HuntController.OnStartHunt -= IncreaseHunt;
+        CandyController.OnEatCandy -= IncreaseEat;
+        TrainingController.OnTrained -= IncreaseTraining;
+        VelnoMex.Social.ScreenshotShare.OnScreenshotShare -= IncreaseScreenshotShare;
+        EnergyController.OnEnergyBecameLow -= IncreaseSleep;
+        TreasuresController.OnUpgradeTreasure -= IncreaseTreasure;
+        MeatController.OnUpgradeMeat -= IncreaseMeat;
+        LevelController.OnLevelUp -= IncreaseLevel;
     }
 
     private void IncreaseLevel(int obj)

@@ -9,7 +9,7 @@ public class GooglePlayController : MonoBehaviour
     public static GooglePlayController instance;
 
     readonly string googlePlayAuthName = "gpsAuthenticated";
-    readonly string leaderboardId = "YOUR_LEADERBOARD_ID";
+    readonly string leaderboardId = GPGSIds.leaderboard_leaderboard;
 
     [SerializeField] bool usePlayServices = true;
 

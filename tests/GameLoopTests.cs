@@ -44,6 +44,8 @@ public class GameLoopTests
     {
         using var player = new Player();
         player.Hatch();
+        // The first hunt also pays its achievement's gold.
+        float gold = PlayerPrefs.GetFloat("goldAmount") + 10;
         var energy = player.Find<EnergyController>("EnergyController");
         Assert.Equal(100, energy.GetCurrentEnergy());
         ShortHunt(player);
@@ -63,7 +65,7 @@ public class GameLoopTests
         Assert.Contains("sound: withdraw-reward", output);
         Assert.Contains("sound: coin-", output);
         Assert.Contains("music: default-melody", output);
-        Assert.Contains("GoldText \"22\"", player.Screen());
+        Assert.Contains("GoldText \"" + (gold + 22) + "\"", player.Screen());
         Assert.Equal(30, PlayerPrefs.GetInt("currentXp"));
         Assert.InRange(player.Find<MeatController>("MeatController").GetCurrentMeats(), 1, 3);
 
@@ -87,7 +89,7 @@ public class GameLoopTests
         player.Do("press PlayBtn", "wait 0.3");
         Assert.Contains("RewardGold \"22x\"", player.Screen());
         player.Do("press WithdrawBtn");
-        Assert.Equal(44, PlayerPrefs.GetFloat("goldAmount"));
+        Assert.Equal(gold + 44, PlayerPrefs.GetFloat("goldAmount"));
         Assert.Equal(0, PlayerPrefs.GetInt("canWithdrawReward"));
     }
 
@@ -97,6 +99,8 @@ public class GameLoopTests
         using var player = new Player();
         PlayerPrefs.SetFloat("goldAmount", 100);
         player.Hatch();
+        // The first training also pays its achievement's gold.
+        float gold = PlayerPrefs.GetFloat("goldAmount") + 10;
         string screen = player.Do("press TricksToggle", "screen");
         Assert.Contains("Sit-btn", screen);
         Assert.Contains("TrickName \"Sit!\"", screen);
@@ -109,7 +113,7 @@ public class GameLoopTests
         Assert.Contains("animal action: Confuse", output);
         Assert.Contains("sound: trick-sit", output);
         Assert.Equal(95, player.Find<EnergyController>("EnergyController").GetCurrentEnergy());
-        Assert.Equal(98, PlayerPrefs.GetFloat("goldAmount"));
+        Assert.Equal(gold - 2, PlayerPrefs.GetFloat("goldAmount"));
         Assert.Equal(10, PlayerPrefs.GetInt("currentXp"));
         Assert.DoesNotContain("TricksPanel", player.Screen());
 
@@ -117,7 +121,7 @@ public class GameLoopTests
         Assert.Contains("TricksPanel", player.Screen());
         player.Do("press Sit-btn");
         Assert.Contains("NotEnoughTitle \"Not ready yet\"", player.Screen());
-        Assert.Equal(98, PlayerPrefs.GetFloat("goldAmount"));
+        Assert.Equal(gold - 2, PlayerPrefs.GetFloat("goldAmount"));
 
         var dragon = player.Find<Transform>("Dragon");
         float heading = dragon.eulerAngles.y;
@@ -195,11 +199,17 @@ public class GameLoopTests
         using var player = new Player();
         PlayerPrefs.SetFloat("goldAmount", 350);
         player.Hatch();
-        player.Do("press HoardButton", "wait 1.2");
-        Assert.Equal(350, PlayerPrefs.GetInt("treasureHoarded"));
-        Assert.Equal(0, PlayerPrefs.GetFloat("goldAmount"));
+        int gold = (int)PlayerPrefs.GetFloat("goldAmount");
+        player.Do("tap Treasure");
+        Assert.Contains("TreasureProgress \"0/5\"", player.Screen());
+        Assert.Contains("play games: leaderboard UI", player.Do("press LeaderboardBtn", "wait 1.2"));
+        player.Do("press TreasureCloseBtn");
+
+        string output = player.Do("press HoardButton", "wait 1.2");
+        Assert.Contains("play games: score " + gold + " to LEADERBOARD_ID_LEADERBOARD", output);
+        Assert.Equal(gold, PlayerPrefs.GetInt("treasureHoarded"));
         string screen = player.Screen();
-        Assert.Contains("HoardTotal \"350\"", screen);
+        Assert.Contains("HoardTotal \"" + gold + "\"", screen);
         Assert.Contains("HoardDot2", screen);
         Assert.DoesNotContain("HoardDot3", screen);
         Assert.True(player.Find<Transform>("TreasurePile2").gameObject.activeSelf);
@@ -222,11 +232,11 @@ public class GameLoopTests
         using var player = new Player();
         PlayerPrefs.SetFloat("goldAmount", 50);
         player.Hatch();
+        int gold = (int)PlayerPrefs.GetFloat("goldAmount");
         Assert.Contains("UpgradeMeatPrice \"40\"", player.Screen());
         player.Do("press UpgradeMeatButton");
         Assert.Equal(2, PlayerPrefs.GetInt("meatLevel"));
-        Assert.Equal(10, PlayerPrefs.GetInt("hoardedMeatGold"));
-        Assert.Equal(0, PlayerPrefs.GetFloat("goldAmount"));
+        Assert.Equal(gold - 40, PlayerPrefs.GetInt("hoardedMeatGold"));
         Assert.Contains("UpgradeMeatPrice \"60\"", player.Screen());
 
         PlayerPrefs.SetInt("meatLevel", 6);

@@ -321,6 +321,7 @@ namespace UnityEngine
     /// </summary>
     public class Animator : Behaviour
     {
+        [Serializable]
         private class Clip
         {
             public string name;
@@ -328,7 +329,7 @@ namespace UnityEngine
             public AnimationEvent[] events;
         }
 
-        private readonly List<Clip> clips = new List<Clip>();
+        [SerializeField] private List<Clip> clips = new List<Clip>();
         private Clip current;
         private float clipTime;
         private int eventsFired;

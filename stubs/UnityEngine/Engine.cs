@@ -357,7 +357,7 @@ namespace UnityEngine
 
         private static IEnumerable<FieldInfo> SerializedFields(Type type)
         {
-            for (Type t = type; t != null && t != typeof(object) && t.Assembly != typeof(Engine).Assembly; t = t.BaseType)
+            for (Type t = type; t != null && t != typeof(object) && t != typeof(Object); t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
