@@ -572,6 +572,11 @@ public class GameScene
             .Set("huntController", hunt)
             .Set("bountifulLands", Label("BountifulLands", huntRewardPanel.transform, "Bountiful lands!", false).gameObject);
         Button("WithdrawBtn", huntRewardPanel.transform, hunt.WithdrawReward);
+        var adPlacement = Obj("UnityAdsPlacement").AddComponent<UnityAdsPlacement>().Set("gameId", "dragon-game").Set("placementId", "rewardedVideo");
+        GameObject adPrompt = Ui("AdPrompt", huntRewardPanel.transform, false);
+        Label("AdPromptText", adPrompt.transform, "Watch an ad for a bigger reward?");
+        var adController = huntRewardPanel.AddComponent<AdController>().Set("adPrompt", adPrompt).Set("unityAdsPlacement", adPlacement);
+        Button("WatchAdBtn", adPrompt.transform, adController.WatchAd);
         hunt.Set("delayedMaskedBar", Bar("HuntProgress", canvas.transform, false))
             .Set("huntRewardTexts", rewardTexts)
             .Set("hideDuringHuntObjects", bottomBar);

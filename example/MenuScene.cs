@@ -11,6 +11,11 @@ using static SceneKit;
 /// </summary>
 public static class MenuScene
 {
+    /// <summary>
+    /// The address the donation menu shows; the balance server's ledger knows it.
+    /// </summary>
+    public static string DonationAddress = "1DragonDonationAddress1111111111";
+
     public static void Build()
     {
         BuildPersistentRoot();
@@ -34,6 +39,7 @@ public static class MenuScene
         ChangeMenuButton("InfoBtn", basicMenu.transform, basicMenu, infoPanel);
 
         BuildAchievementMenu(canvas.transform, basicMenu);
+        BuildDonationMenu(canvas.transform, basicMenu);
         BuildTutorial(canvas.transform, basicMenu);
         BuildEggSelecter(eggPanel, menuController);
         BuildInfoPanel(infoPanel, basicMenu);
@@ -191,5 +197,29 @@ public static class MenuScene
             .Set("achievementDescription", description);
         Button("AchievementsBtn", basicMenu.transform, menu.Activate);
         Button("AchievementsBackBtn", panel.transform, menu.Deactivate);
+    }
+
+    /// <summary>
+    /// The donation menu, with the balance asked of the local balance server.
+    /// </summary>
+    private static void BuildDonationMenu(Transform canvas, GameObject basicMenu)
+    {
+        GameObject donation = Obj("BtcDonation");
+        var balance = donation.AddComponent<BtcBalance>().Set("url", BalanceServer.Start() + "v1/btc/main/addrs/");
+        var controller = donation.AddComponent<BtcDonationController>()
+            .Set("btcAddress", DonationAddress)
+            .Set("btcBalance", balance)
+            .Set("percentDonatedText", Label("DonatedPercent", basicMenu.transform));
+
+        GameObject panel = Ui("DonationMenu", canvas, false);
+        Label("DonationText", panel.transform, "Donate to play without ads");
+        var menu = panel.AddComponent<BitcoinDonateMenu>()
+            .Set("percentAdFreeText", Label("PercentAdFree", panel.transform))
+            .Set("btcAddressText", Label("BtcAddress", panel.transform))
+            .Set("btcDonationController", controller)
+            .Set("menuObj", basicMenu);
+        Button("CopyAddressBtn", panel.transform, menu.CopyAddressIntoMemory);
+        Button("DonationBackBtn", panel.transform, menu.Deactivate);
+        Button("DonateBtn", basicMenu.transform, menu.Activate);
     }
 }

@@ -7,6 +7,7 @@ public class BtcBalance : MonoBehaviour
     private string data;
     private JsonData jsonData;
 
+    [SerializeField]
     private string url = "https://api.blockcypher.com/v1/btc/main/addrs/";
 
     /// <summary>
