@@ -9,6 +9,7 @@ using UnityEngine.AI;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using VelnoMex;
+using VelnoMex.Social;
 using Vuforia;
 using static SceneKit;
 
@@ -23,7 +24,10 @@ public class GameScene
     public const int EggLayer = 10;
     public const int TreasureLayer = 11;
 
-    private GameObject canvas, topBar, bottomBar, arObjects, tricksPanel, huntRewardPanel, treasurePanel;
+    private GameObject canvas, hud, topBar, bottomBar, arObjects, tricksPanel, huntRewardPanel, treasurePanel;
+    private EnergyBonus energyBonus;
+    private Camera arCameraComponent;
+    private EscapeableObject screenshotEscape;
     private Transform arCamera;
     private GoldController gold;
     private EnergyController energy;
@@ -56,10 +60,11 @@ public class GameScene
         MenuScene.BuildSound();
         BuildCamera();
         canvas = Canvas("GameCanvas");
-        topBar = Ui("TopBar", canvas.transform);
+        hud = Ui("Hud", canvas.transform);
+        topBar = Ui("TopBar", hud.transform);
         topBar.transform.localPosition = new Vector3(0, 860, 0);
         ((RectTransform)topBar.transform).sizeDelta = new Vector2(1080, 200);
-        bottomBar = Ui("BottomBar", canvas.transform);
+        bottomBar = Ui("BottomBar", hud.transform);
         bottomBar.transform.localPosition = new Vector3(0, -860, 0);
         ((RectTransform)bottomBar.transform).sizeDelta = new Vector2(1080, 200);
         tricksPanel = Ui("TricksPanel", canvas.transform, false);
@@ -74,6 +79,7 @@ public class GameScene
         BuildLevelAndBonusUi();
         BuildTutorial();
         BuildAchievementPopup();
+        BuildScreenshot();
         BuildInputAndEscape();
     }
 
@@ -83,7 +89,8 @@ public class GameScene
         cameraObject.tag = "MainCamera";
         cameraObject.transform.position = new Vector3(0, 1.2f, -1.2f);
         cameraObject.transform.rotation = Quaternion.Euler(45, 0, 0);
-        cameraObject.AddComponent<Camera>().fieldOfView = 60f;
+        arCameraComponent = cameraObject.AddComponent<Camera>();
+        arCameraComponent.fieldOfView = 60f;
         cameraObject.AddComponent<OnTapEventInvoker>();
         arCamera = cameraObject.transform;
     }
@@ -660,12 +667,12 @@ public class GameScene
             .Set("energyTextObject", BonusText("EnergyBonusText", "Bonus energy!"));
         GameObject bonuses = Obj("Bonuses");
         bonuses.AddComponent<XpBonus>().Set("levelController", level).Set("bonusForPetting", 5).Set("allowedDelay", 15f);
-        bonuses.AddComponent<EnergyBonus>()
+        energyBonus = bonuses.AddComponent<EnergyBonus>()
             .Set("energyController", energy)
             .Set("bonusForScreenshot", 10)
             .Set("bonusForFeedingAfterTraining", 5)
             .Set("allowedFeedingDelay", 15f)
-            .Set("ticksForBonusForScreenshot", 3600.0);
+            .Set("ticksForBonusForScreenshot", 7200.0);
     }
 
     private T Step<T>(string name, string text, GameObject target, float delay) where T : TutorialStep
@@ -713,6 +720,80 @@ public class GameScene
         Obj("AchievementGoldClaimer").AddComponent<AchievementGoldClaimer>().Set("goldController", gold);
     }
 
+    /// <summary>
+    /// Screenshot mode: grabbing a short frame sequence with the screenshot camera, playing it back,
+    /// the caption, and saving and sharing the GIF.
+    /// </summary>
+    private void BuildScreenshot()
+    {
+        GameObject controllerObject = Obj("ScreenshotController");
+        var controller = controllerObject.AddComponent<ScreenshotController>();
+
+        GameObject screenshotCameraObject = Obj("ScreenshotCamera", arCamera, false);
+        var screenshotCameraComponent = screenshotCameraObject.AddComponent<Camera>();
+        screenshotCameraComponent.backgroundColor = new Color32(40, 120, 60, 255);
+        var screenshotCamera = screenshotCameraObject.AddComponent<ScreenshotCamera>()
+            .Set("arCamera", arCameraComponent)
+            .Set("screenshotCamera", screenshotCameraComponent);
+
+        GameObject captionCameraObject = Obj("CaptionCamera", arCamera, false);
+        var captionCameraComponent = captionCameraObject.AddComponent<Camera>();
+        captionCameraComponent.backgroundColor = new Color32(255, 255, 255, 128);
+        var captionCamera = captionCameraObject.AddComponent<CaptionCameraController>()
+            .Set("captionCamera", captionCameraComponent)
+            .Set("screenshotCamera", screenshotCamera)
+            .Set("textField", Label("CaptionCameraText", captionCameraObject.transform));
+
+        var grabber = controllerObject.AddComponent<TextureSequenceScreenGrabber>()
+            .Set("captionCameraController", captionCamera)
+            .Set("screenshotCamera", screenshotCamera);
+        grabber.GetTextureSequence().Set("framesPerSecond", 5).Set("duration", 1f);
+        var share = controllerObject.AddComponent<ScreenshotShare>()
+            .Set("subjectText", "My dragon")
+            .Set("shareText", "Look at my dragon on the table!")
+            .Set("fileName", "dragon-moment");
+        var saver = controllerObject.AddComponent<TextureSequenceGifSaver>()
+            .Set("screenshotSharer", share)
+            .Set("textureSequenceGrabber", grabber)
+            .Set("fileName", "dragon-moment")
+            .Set("captionCameraController", captionCamera);
+
+        GameObject screenshotCanvas = Ui("ScreenshotCanvas", canvas.transform, false);
+        var preview = Ui("ScreenshotPreview", screenshotCanvas.transform).AddComponent<RawImage>();
+        var player = screenshotCanvas.AddComponent<TextureSequencePlayer>().Set("visualOutput", preview);
+        GameObject nextBonus = Ui("NextBonusText", screenshotCanvas.transform);
+        nextBonus.AddComponent<ScreenshotTicksMissing>()
+            .Set("energyBonus", energyBonus)
+            .Set("textField", nextBonus.AddComponent<TextMeshProUGUI>());
+        GameObject message = Ui("PatienceMessage", canvas.transform, false);
+        Label("PatienceText", message.transform, "Saving your moment, please wait");
+
+        GameObject captionCanvas = Ui("CaptionCanvas", canvas.transform, false);
+        var captionCanvasController = captionCanvas.AddComponent<CaptionCanvasController>()
+            .Set("captionCameraController", captionCamera)
+            .Set("inputField", Ui("CaptionInput", captionCanvas.transform).AddComponent<InputField>());
+        Button("ApproveCaptionBtn", captionCanvas.transform, captionCanvasController.Approve);
+        Button("CancelCaptionBtn", captionCanvas.transform, captionCanvasController.Cancel);
+
+        controller.Set("screenGrabber", grabber)
+            .Set("screenPlayer", player)
+            .Set("gifSaver", saver)
+            .Set("screenshotCanvasGO", screenshotCanvas)
+            .Set("hideableGO", hud)
+            .Set("messageCanvas", message)
+            .Set("ARObjectsParent", arObjects)
+            .Set("captionCavnasController", captionCanvasController);
+        Button("CaptionBtn", screenshotCanvas.transform, controller.ActivateCaptionMode);
+        Button("ShareBtn", screenshotCanvas.transform, controller.GrabAndShare);
+        Button("CloseScreenshotBtn", screenshotCanvas.transform, controller.CloseScreenshotMode);
+        screenshotButton.GetComponent<Button>().onClick.AddListener(controller.ActivateScreenshotMode);
+        hud.AddComponent<SetHideableHack>().Set("screenshotController", controller);
+        arObjects.AddComponent<SetArObjectsHack>().Set("screenshotController", controller);
+        screenshotEscape = Obj("ScreenshotEscape").AddComponent<EscapeableScreenshotController>()
+            .Set("screenshotCanavsGo", screenshotCanvas)
+            .Set("screenshotController", controller);
+    }
+
     private void BuildInputAndEscape()
     {
         var rayBlocker = Obj("UiRayBlocker").AddComponent<UiRayBlocker>().Set("uiTransforms", new[]
@@ -729,7 +810,7 @@ public class GameScene
             .Set("eggLayerMask", (LayerMask)(1 << EggLayer))
             .Set("treasureLayerMask", (LayerMask)(1 << TreasureLayer))
             .Set("uiRayBlocker", rayBlocker);
-        Obj("GameEscape").AddComponent<GameEscape>().Set("escapeableObjects", new EscapeableObject[0]);
+        Obj("GameEscape").AddComponent<GameEscape>().Set("escapeableObjects", new[] { screenshotEscape });
         canvas.AddComponent<TricksDeviceOrientationHelper>()
             .Set("rectTransform", canvas.transform)
             .Set("targetRectTransform", tricksPanel.transform);

@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public sealed class Player : IDisposable
 {
-    private readonly string dataDirectory = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+    public readonly string dataDirectory = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
     private StringWriter output;
 
     public Host Host { get; private set; }
