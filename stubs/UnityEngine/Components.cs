@@ -81,7 +81,6 @@ namespace UnityEngine
         /// </summary>
         public Color32[] GetPixels32() => (Color32[])pixels.Clone();
         public void SetPixels32(Color32[] colors) => pixels = (Color32[])colors.Clone();
-        public Color32 GetPixel(int x, int y) => pixels[y * width + x];
         public void Apply() { }
 
         /// <summary>
@@ -126,7 +125,6 @@ namespace UnityEngine
         private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 
         public void SetFloat(string propertyName, float value) => floats[propertyName] = value;
-        public float GetFloat(string propertyName) => floats.TryGetValue(propertyName, out float v) ? v : 0f;
     }
 
     public class Renderer : Component

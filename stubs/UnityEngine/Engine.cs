@@ -432,9 +432,8 @@ namespace UnityEngine
                 clone.transform.SetParent(parent, false);
             foreach (GameObject go in clones)
                 go.isAsset = false;
-            if (suspended != null)
-                suspended.AddRange(clones);
-            else
+            // During a scene build the clones wake with the rest of the scene.
+            if (suspended == null)
                 foreach (GameObject go in clones)
                     ActivateObject(go);
             return original is GameObject ? clone : map[original];
