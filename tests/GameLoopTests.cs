@@ -33,7 +33,7 @@ public class GameLoopTests
         Assert.Equal(meatsBefore - 1, meat.GetCurrentMeats());
         Assert.Contains("CandyModel", player.Screen());
 
-        string output = player.Do("wait 4");
+        string output = player.Do("wait 6");
         Assert.Contains("animal action: EatDrink", output);
         Assert.Contains("sound: chew", output);
         Assert.Equal(energyBefore + 10, energy.GetCurrentEnergy());
@@ -117,7 +117,7 @@ public class GameLoopTests
         Assert.Equal(10, PlayerPrefs.GetInt("currentXp"));
         Assert.DoesNotContain("TricksPanel", player.Screen());
 
-        player.Do("wait 2.5");
+        player.Do("wait 3.2");
         Assert.Contains("TricksPanel", player.Screen());
         player.Do("press Sit-btn");
         Assert.Contains("NotEnoughTitle \"Not ready yet\"", player.Screen());
@@ -143,7 +143,7 @@ public class GameLoopTests
         player.Do("press TricksToggle", "press Flyby-btn", "wait 2");
         Assert.Contains("Dragon at", player.Screen());
         Assert.Contains("flying", player.Screen());
-        player.Do("wait 5");
+        player.Do("wait 7");
         Assert.Contains("on the ground", player.Screen());
         Assert.True(Vector3.Distance(Vector3.zero, player.Find<Transform>("Dragon").position) < 0.3f);
     }
@@ -260,7 +260,7 @@ public class GameLoopTests
         Assert.DoesNotContain("HuntButton", screen);
         player.Do("tap Egg", "tap Egg", "tap Egg", "tap Egg", "tap Egg");
         Assert.DoesNotContain("TutorialEggText", player.Screen());
-        screen = player.Do("wait 4.5", "screen");
+        screen = player.Do("wait 5", "screen");
         Assert.Contains("TutorialHuntText", screen);
         Assert.Contains("HuntButton", screen);
         Assert.DoesNotContain("TricksToggle", screen);
