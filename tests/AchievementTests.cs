@@ -6,13 +6,13 @@ using Xunit;
 public class AchievementTests
 {
     private static void SkipMenuTutorial(Player player) =>
-        player.Do("press TutorialNextBtn", "press TutorialNextBtn", "press TutorialNextBtn", "press TutorialNextBtn");
+        player.ReadMenuTutorial();
 
     [Fact]
     public void TheMenuListsEveryAchievementWithItsGemFadedWhileUnclaimedAndSignsInToPlayGames()
     {
         using var player = new Player();
-        SkipMenuTutorial(player);
+        player.ReadMenuTutorial();
         string output = player.Do("press AchievementsBtn");
         Assert.Contains("play games: signed in", output);
         Assert.Contains("play games: achievements UI", output);
@@ -41,7 +41,7 @@ public class AchievementTests
     public void CrackingTheEggUnlocksItsAchievementOnceWithPopUpGoldSoundPlayGamesAndAnalytics()
     {
         using var player = new Player();
-        SkipMenuTutorial(player);
+        player.ReadMenuTutorial();
         player.Do("press AchievementsBtn", "back");
         PlayerPrefs.SetInt("tutorialCompleted", 1);
         player.Do("press PlayBtn", "press ChooseEggBtn", "wait 0.3");

@@ -7,7 +7,8 @@ public class DonationAndAdTests
     public void TheDonationMenuShowsTheAddressAndTheShareAdFreeFromItsBalanceAndCopiesTheAddress()
     {
         using var player = new Player();
-        player.Do("press TutorialNextBtn", "press TutorialNextBtn", "press TutorialNextBtn", "press TutorialNextBtn", "wait 1");
+        player.ReadMenuTutorial();
+        player.Do("wait 1");
         Assert.Equal(0.5f, AdController.ChanceToShowAd, 3);
         Assert.Contains("DonatedPercent \"50%\"", player.Screen());
 

@@ -25,7 +25,7 @@ public class MenuTests
     public void ChoosingAnEggSavesItsColoursAndLoadsGameAndASavedDragonGoesStraightThere()
     {
         using var player = new Player();
-        player.Do("press TutorialNextBtn", "press TutorialNextBtn", "press TutorialNextBtn", "press TutorialNextBtn");
+        player.ReadMenuTutorial();
         string output = player.Do("press PlayBtn", "screen");
         Assert.Contains("EggSelecterPanel", output);
         Assert.DoesNotContain("LeftArrow", output);
@@ -55,7 +55,7 @@ public class MenuTests
     public void BackClosesTheOpenPanelAndQuitsFromTheMainMenu()
     {
         using var player = new Player();
-        player.Do("press TutorialNextBtn", "press TutorialNextBtn", "press TutorialNextBtn", "press TutorialNextBtn");
+        player.ReadMenuTutorial();
 
         player.Do("press InfoBtn");
         Assert.Contains("InfoPanel", player.Screen());
@@ -78,7 +78,7 @@ public class MenuTests
     public void DeleteSavesClearsEverySavedKey()
     {
         using var player = new Player();
-        player.Do("press TutorialNextBtn", "press TutorialNextBtn", "press TutorialNextBtn", "press TutorialNextBtn");
+        player.ReadMenuTutorial();
         Assert.True(PlayerPrefs.HasKey("TutorialRead"));
         player.Do("press InfoBtn", "press DeleteSavesBtn");
         Assert.False(PlayerPrefs.HasKey("TutorialRead"));

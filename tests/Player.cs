@@ -39,11 +39,15 @@ public sealed class Player : IDisposable
     public string Screen() => Do("screen");
 
     /// <summary>
+    /// Steps through the menu tutorial of the first start.
+    /// </summary>
+    public string ReadMenuTutorial() =>
+        Do("press TutorialNextBtn", "press TutorialNextBtn", "press TutorialNextBtn", "press TutorialNextBtn");
+
+    /// <summary>
     /// From the first start to the Game scene: the menu tutorial, Play and the first egg.
     /// </summary>
-    public string StartGame() =>
-        Do("press TutorialNextBtn", "press TutorialNextBtn", "press TutorialNextBtn", "press TutorialNextBtn",
-            "press PlayBtn", "press ChooseEggBtn", "wait 0.3");
+    public string StartGame() => ReadMenuTutorial() + Do("press PlayBtn", "press ChooseEggBtn", "wait 0.3");
 
     /// <summary>
     /// Scans the table, builds the target and sees it.
