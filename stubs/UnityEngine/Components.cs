@@ -332,8 +332,6 @@ namespace UnityEngine
         private float clipTime;
         private int eventsFired;
 
-        public string CurrentClip => current?.name;
-
         public void AddClip(string name, float length, params AnimationEvent[] events)
         {
             clips.Add(new Clip { name = name, length = length, events = events.OrderBy(e => e.time).ToArray() });

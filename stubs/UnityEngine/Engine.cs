@@ -35,7 +35,6 @@ namespace UnityEngine
         public static Action<string> SceneBuilder;
 
         public static string ActiveScene { get; private set; }
-        public static int ExceptionCount { get; private set; }
 
         /// <summary>
         /// Live GameObjects of the scenes (not prefab assets), in creation order.
@@ -164,7 +163,6 @@ namespace UnityEngine
             waits.Clear();
             pendingScene = null;
             ActiveScene = null;
-            ExceptionCount = 0;
             Input.EndFrame();
         }
 
@@ -320,12 +318,9 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e)
             {
-                ExceptionCount++;
                 Print("exception: " + e.InnerException);
             }
         }
-
-        internal static bool HasMessage(Component c, string message) => FindMessage(c.GetType(), message) != null;
 
         /// <summary>
         /// Sends a message to every script on the object that has it, enabled or not.
@@ -520,7 +515,6 @@ namespace UnityEngine
             try { more = coroutine.routine.MoveNext(); }
             catch (Exception e)
             {
-                ExceptionCount++;
                 Print("exception: " + e);
                 more = false;
             }

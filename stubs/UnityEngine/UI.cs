@@ -111,12 +111,10 @@ namespace UnityEngine.EventSystems
         public static EventSystem current { get; set; }
 
         /// <summary>
-        /// Whether the pointer is over an active UI element, as the host tracks it.
+        /// The host delivers UI events itself and tracks no pointer over the UI.
         /// </summary>
-        public static bool PointerOverUi { get; set; }
-
-        public bool IsPointerOverGameObject() => PointerOverUi;
-        public bool IsPointerOverGameObject(int pointerId) => PointerOverUi;
+        public bool IsPointerOverGameObject() => false;
+        public bool IsPointerOverGameObject(int pointerId) => false;
     }
 }
 
