@@ -761,10 +761,10 @@ public class GameScene
         GameObject screenshotCanvas = Ui("ScreenshotCanvas", canvas.transform, false);
         var preview = Ui("ScreenshotPreview", screenshotCanvas.transform).AddComponent<RawImage>();
         var player = screenshotCanvas.AddComponent<TextureSequencePlayer>().Set("visualOutput", preview);
-        GameObject nextBonus = Ui("NextBonusText", screenshotCanvas.transform);
+        GameObject nextBonus = Ui("NextBonus", screenshotCanvas.transform);
         nextBonus.AddComponent<ScreenshotTicksMissing>()
             .Set("energyBonus", energyBonus)
-            .Set("textField", nextBonus.AddComponent<TextMeshProUGUI>());
+            .Set("textField", Label("NextBonusText", nextBonus.transform));
         GameObject message = Ui("PatienceMessage", canvas.transform, false);
         Label("PatienceText", message.transform, "Saving your moment, please wait");
 

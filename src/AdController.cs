@@ -4,7 +4,8 @@ using Random = UnityEngine.Random;
 
 /// <summary>
 /// Sits on the hunt reward panel: each time the reward shows, an ad is offered with chance
-/// ChanceToShowAd. Watching it to the end raises the reward.
+/// ChanceToShowAd while the reward is not yet raised by an ad. Watching it to the end raises the
+/// reward.
 /// </summary>
 public class AdController : MonoBehaviour
 {
@@ -24,7 +25,7 @@ public class AdController : MonoBehaviour
     {
         UnityAdsPlacement.OnAdFinished += HidePrompt;
 
-        bool offerAd = Random.value < ChanceToShowAd;
+        bool offerAd = !new HuntPlayerPrefs().IsAdUpgradedReward() && Random.value < ChanceToShowAd;
         adPrompt.SetActive(offerAd);
         if (offerAd)
         {

@@ -18,14 +18,6 @@ public class BitcoinDonateMenu : MonoBehaviour
 
     public static Action OnAddressCopied;
 
-    private void Start()
-    {
-        // These texts are read once at start, so later changes to the donated percent don't reach
-        // them.
-        percentAdFreeText.text = btcDonationController.GetPercentDonated() + "% ad-free";
-        btcAddressText.text = btcDonationController.GetAddress();
-    }
-
     public void Activate()
     {
         menuObj.SetActive(false);
@@ -47,6 +39,10 @@ public class BitcoinDonateMenu : MonoBehaviour
 
     private void OnEnable()
     {
+        // The texts are filled each time the screen shows, so a balance that arrived since shows.
+        percentAdFreeText.text = btcDonationController.GetPercentDonated() + "% ad-free";
+        btcAddressText.text = btcDonationController.GetAddress();
+
         // Subscribed only while enabled, so the back key closes this screen only when it is
         // showing.
         AndroidEscape.OnEscapePressed += EscapePressed;

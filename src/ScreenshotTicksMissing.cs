@@ -29,7 +29,7 @@ public class ScreenshotTicksMissing : MonoBehaviour
     private void UpdateText()
     {
         // The value is split as seconds. For example, 7500 gives 2 hours and 125 - 120 = 5
-        // minutes. Under one hour, the object is deactivated.
+        // minutes. Under one hour, the text is hidden; this object keeps refreshing it.
         double ticksMissing = energyBonus.GetTicksToScreenshotBonus();
         
         float hoursMissing = (int)(ticksMissing / 60 / 60);
@@ -38,11 +38,11 @@ public class ScreenshotTicksMissing : MonoBehaviour
         if (hoursMissing> 0)
         {
             textField.text = "(next bonus in " + hoursMissing.ToString("0") + " hours, " + minutesMissing.ToString()+" minutes)";
-            gameObject.SetActive(true);
+            textField.gameObject.SetActive(true);
         }
         else
         {
-            gameObject.SetActive(false);
+            textField.gameObject.SetActive(false);
         }
     }
 }

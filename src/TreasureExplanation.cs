@@ -24,9 +24,8 @@ public class TreasureExplanation : MonoBehaviour
     {
         TricksDeviceOrientationHelper.OnOrientationChange += ChangeOrientation;
         
-        // Only landscape is applied on enable; in portrait nothing is set here, so
-        // topRectTransform keeps whatever position it last had.
-        if(Screen.width > Screen.height) ChangeOrientation(ScreenOrientation.LandscapeLeft);
+        // The position for the current screen shape is applied on enable.
+        ChangeOrientation(Screen.width > Screen.height ? ScreenOrientation.LandscapeLeft : ScreenOrientation.Portrait);
     }
 
     private void OnDisable()

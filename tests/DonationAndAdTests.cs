@@ -8,7 +8,9 @@ public class DonationAndAdTests
     {
         using var player = new Player();
         player.ReadMenuTutorial();
-        player.Do("wait 1");
+        player.Launch();
+        // Opened before the balance arrives, then again after it.
+        player.Do("press DonateBtn", "back", "wait 1");
         Assert.Equal(0.5f, AdController.ChanceToShowAd, 3);
         Assert.Contains("DonatedPercent \"50%\"", player.Screen());
 
@@ -46,7 +48,7 @@ public class DonationAndAdTests
         using var player = new Player();
         player.Hatch();
         float gold = PlayerPrefs.GetFloat("goldAmount") + 10;
-        player.Find<HuntController>("HuntController").Set("huntingDuration", 1f).Set("huntCooldown", 0.5f);
+        player.Find<HuntController>("HuntController").Set("huntingDuration", 1f);
         AdController.ChanceToShowAd = 1;
         string output = player.Do("press HuntButton", "wait 1.3");
         Assert.Contains("analytics: ad_offer", output);
@@ -64,6 +66,17 @@ public class DonationAndAdTests
         Assert.Contains("BountifulLands", screen);
         Assert.Contains("RewardGold \"44x\"", screen);
         Assert.Contains("RewardMeat \"" + (meats + 2) + "x\"", screen);
+
+        // Relaunched with the raised reward still pending: it is not offered again.
+        player.Launch();
+        player.Do("wait 1");
+        AdController.ChanceToShowAd = 1;
+        player.Do("press PlayBtn", "wait 0.3");
+        meat = player.Find<MeatController>("MeatController");
+        player.Find<HuntController>("HuntController").Set("huntingDuration", 1f).Set("huntCooldown", 0.5f);
+        screen = player.Screen();
+        Assert.Contains("RewardGold \"44x\"", screen);
+        Assert.DoesNotContain("AdPrompt", screen);
 
         player.Do("press WithdrawBtn");
         Assert.Equal(gold + 44, PlayerPrefs.GetFloat("goldAmount"));

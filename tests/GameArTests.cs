@@ -108,17 +108,21 @@ public class GameArTests
         player.StartGame();
         player.BuildTarget();
 
+        var tricksPanel = player.Find<RectTransform>("TricksPanel");
+        Assert.Contains("screen rotated to landscape", player.Do("rotate landscape"));
+        Assert.Equal(new Vector2(-200, 540), tricksPanel.anchoredPosition);
+
         player.Do("tap Treasure");
         Assert.Contains("TreasureProgress \"0/5\"", player.Screen());
         player.Do("back");
         Assert.DoesNotContain("TreasureExplanation", player.Screen());
         Assert.Equal("Game", Engine.ActiveScene);
 
-        var tricksPanel = player.Find<RectTransform>("TricksPanel");
-        Assert.Contains("screen rotated to landscape", player.Do("rotate landscape"));
-        Assert.Equal(new Vector2(-200, 540), tricksPanel.anchoredPosition);
         player.Do("rotate portrait");
         Assert.Equal(new Vector2(-75, 625), tricksPanel.anchoredPosition);
+        player.Do("tap Treasure");
+        Assert.Equal(new Vector2(0, -450), player.Find<RectTransform>("TreasureExplanationTop").anchoredPosition);
+        player.Do("back");
 
         Assert.Contains("scene loaded: Menu", player.Do("back", "wait 0.2"));
     }

@@ -14,6 +14,7 @@ public class ScreenshotTests
         var energy = player.Find<EnergyController>("EnergyController");
         energy.AddEnergy(-50);
 
+        player.Find<ScreenshotTicksMissing>("NextBonus").Set("delayUpdate", 0.5f);
         player.Do("press ScreenshotButton");
         Assert.False(Screen.autorotateToLandscapeLeft);
         Assert.DoesNotContain("ScreenshotCanvas", player.Screen());
@@ -54,6 +55,7 @@ public class ScreenshotTests
 
         player.Do("press ShareBtn", "wait 4");
         Assert.Equal(60, energy.GetCurrentEnergy());
+        Assert.Contains("NextBonusText \"(next bonus in 1 hours, 59 minutes)\"", player.Screen());
 
         player.Do("press CloseScreenshotBtn");
         Assert.True(Screen.autorotateToLandscapeLeft);
