@@ -68,6 +68,7 @@ public class GameScene
         bottomBar.transform.localPosition = new Vector3(0, -860, 0);
         ((RectTransform)bottomBar.transform).sizeDelta = new Vector2(1080, 200);
         tricksPanel = Ui("TricksPanel", canvas.transform, false);
+        ((RectTransform)tricksPanel.transform).anchoredPosition = new Vector2(-75, 625);
 
         BuildControllers();
         BuildTargetBuilder();
@@ -684,17 +685,18 @@ public class GameScene
 
     private void BuildTutorial()
     {
-        GameObject feedTap = Label("FeedTapGroundText", canvas.transform, "Tap the table to drop meat", false).gameObject;
         var feed = Step<TutorialStepFeed>("TutorialFeed", "Feed your dragon: press the meat button", meatButton, 2f)
             .Set("meatController", meat)
-            .Set("candyFeeder", candyFeeder)
-            .Set("showDuringFeeding", new[] { feedTap });
-        feed.Set("hideDuringFeeding", new[] { feed.transform.GetChild(0).gameObject });
+            .Set("candyFeeder", candyFeeder);
+        GameObject feedTap = Label("FeedTapGroundText", feed.transform, "Tap the table to drop meat", false).gameObject;
+        feed.Set("showDuringFeeding", new[] { feedTap })
+            .Set("hideDuringFeeding", new[] { feed.transform.GetChild(0).gameObject });
+        // Meat comes from a withdrawn hunt, so the feed step follows the hunt step.
         TutorialStep[] steps =
         {
             Step<TutorialStepEgg>("TutorialEgg", "Tap the egg to hatch it", topBar, 1f),
-            feed,
             Step<TutorialStepHunt>("TutorialHunt", "Send your dragon hunting", huntButton, 2f),
+            feed,
             Step<TutorialStepTrain>("TutorialTrain", "Train a trick", tricksToggle, 2f),
             Step<TutorialStepUpgradeFood>("TutorialUpgradeFood", "Upgrade the food", upgradeMeatButton, 2f),
             Step<TutorialStepHoardGold>("TutorialHoardGold", "Hoard your gold", hoardButton, 2f),

@@ -71,6 +71,9 @@ public class Host
             System.Threading.Thread.Sleep(TimeSpan.FromSeconds(wait));
         double now = clock.Elapsed.TotalSeconds;
         Engine.RunFrame((float)Math.Min(now - lastFrame, 0.1));
+        // A scene that fixes Portrait turns a landscape screen back.
+        if (Screen.orientation == ScreenOrientation.Portrait && Screen.width > Screen.height)
+            Turn(false);
         lastFrame = now;
         Quit |= Application.QuitRequested;
     }
@@ -99,9 +102,9 @@ public class Host
         string argument = words.Length > 1 ? words[1] : null;
         switch (words[0])
         {
-            case "press": Pointer(argument, true, true); break;
-            case "hold": Pointer(argument, true, false); break;
-            case "release": Pointer(argument, false, true); break;
+            case "press": Pointer(argument, words.Length > 2 ? words[2] : null, true, true); break;
+            case "hold": Pointer(argument, words.Length > 2 ? words[2] : null, true, false); break;
+            case "release": Pointer(argument, words.Length > 2 ? words[2] : null, false, true); break;
             case "tap": TapObject(argument); break;
             case "tapat": Tap(new Vector3(Number(argument), Number(words[2]), 0)); break;
             case "type": TypeText(argument, words.Length > 2 ? words[2] : string.Empty); break;
@@ -141,9 +144,12 @@ public class Host
     private static IEnumerable<T> Handlers<T>(GameObject go) =>
         go.GetComponents<T>().Where(h => !(h is Behaviour b) || b.isActiveAndEnabled).ToList();
 
-    private void Pointer(string name, bool down, bool up)
+    /// <summary>
+    /// Takes the Nth element of that name in the screen's order when a number follows it.
+    /// </summary>
+    private void Pointer(string name, string number, bool down, bool up)
     {
-        GameObject element = FindUi(name);
+        GameObject element = number == null ? FindUi(name) : ScreenOrder().Where(o => o.name == name).ElementAtOrDefault((int)Number(number) - 1);
         if (element == null)
         {
             Print("no element on screen named " + name);
@@ -219,17 +225,25 @@ public class Host
     }
 
     /// <summary>
-    /// Turns the screen where autorotation allows it; every screen-sized canvas takes the new size.
+    /// Turns the screen where autorotation allows it: the autorotate flags apply only under
+    /// AutoRotation.
     /// </summary>
     private void Rotate(bool landscape)
     {
-        bool allowed = landscape ? Screen.autorotateToLandscapeLeft : Screen.autorotateToPortrait;
+        bool allowed = Screen.orientation == ScreenOrientation.AutoRotation &&
+            (landscape ? Screen.autorotateToLandscapeLeft : Screen.autorotateToPortrait);
         if (!allowed || (Screen.width > Screen.height) == landscape)
-        {
             Print("screen stays as it is");
-            Settle();
-            return;
-        }
+        else
+            Turn(landscape);
+        Settle();
+    }
+
+    /// <summary>
+    /// Every screen-sized canvas takes the new size.
+    /// </summary>
+    private static void Turn(bool landscape)
+    {
         var oldSize = new Vector2(Screen.width, Screen.height);
         (Screen.width, Screen.height) = (Screen.height, Screen.width);
         foreach (GameObject root in Engine.Objects.Where(o => o.transform.parent == null && o.transform is RectTransform))
@@ -242,13 +256,12 @@ public class Host
             }
         }
         Print("screen rotated to " + (landscape ? "landscape" : "portrait"));
-        Settle();
     }
 
     private void PrintScreen()
     {
         Print("screen (" + Engine.ActiveScene + "):");
-        foreach (GameObject root in Engine.Objects.Where(o => o.transform.parent == null && o.activeInHierarchy && o.transform is RectTransform))
+        foreach (GameObject root in ScreenRoots())
             PrintElement(root.transform, 1);
         List<GameObject> solids = Engine.Objects
             .Where(o => o.activeInHierarchy && o.GetComponents<Collider>().Any(c => c.enabled && !c.isTrigger))
@@ -259,6 +272,17 @@ public class Host
         foreach (GameObject solid in solids)
             Print("  " + SceneObjectLine(solid));
     }
+
+    private static IEnumerable<GameObject> ScreenRoots() =>
+        Engine.Objects.Where(o => o.transform.parent == null && o.activeInHierarchy && o.transform is RectTransform);
+
+    /// <summary>
+    /// The UI elements in the order `screen` prints them.
+    /// </summary>
+    private static IEnumerable<GameObject> ScreenOrder() => ScreenRoots().SelectMany(root => Shown(root.transform));
+
+    private static IEnumerable<GameObject> Shown(Transform element) =>
+        element.Cast<Transform>().Where(child => child.gameObject.activeSelf).SelectMany(Shown).Prepend(element.gameObject);
 
     /// <summary>
     /// A scene object as the camera shows it: where it stands, its materials, what it does.

@@ -34,7 +34,6 @@ public static class MenuScene
             .Set("eggSelecterGo", eggPanel)
             .Set("basicMenuGo", basicMenu);
 
-        Label("Title", basicMenu.transform, "Dragon on your table");
         Button("PlayBtn", basicMenu.transform, menuController.ClickOnPlay);
         ChangeMenuButton("InfoBtn", basicMenu.transform, basicMenu, infoPanel);
 
@@ -86,6 +85,10 @@ public static class MenuScene
         GameObject music = Obj("Music");
         var source = music.AddComponent<AudioSource>();
         source.volume = 0.6f;
+        // The scene's music source plays the default melody from the start; the stand-in's music
+        // goes on until another clip is played, as a looping source does.
+        source.clip = Sound("default-melody");
+        source.Play();
         music.AddComponent<MelodyController>()
             .Set("huntMelody", Sound("hunt-melody"))
             .Set("defaultMelody", Sound("default-melody"))

@@ -31,6 +31,9 @@ public class AchievementTests
         screen = player.Screen();
         Assert.DoesNotContain("AchievementTitle", screen);
         Assert.Contains("AchievementLogo", screen);
+        player.Do("hold AchievementItem(Clone) 2");
+        Assert.Contains("AchievementTitle \"We celebrate with a hunt\"", player.Screen());
+        player.Do("release AchievementItem(Clone) 2");
 
         player.Do("back");
         Assert.Contains("PlayBtn", player.Screen());

@@ -90,11 +90,10 @@ public class GameArTests
     public void TappingTheDragonPetsItWithHearts()
     {
         using var player = new Player();
-        player.StartGame();
-        player.BuildTarget();
-        player.Do("tap Egg", "tap Egg", "tap Egg", "tap Egg", "tap Egg", "wait 0.5");
+        player.Hatch();
 
-        string output = player.Do("tap Dragon");
+        // The tricks panel, open for the first time, leaves the dragon free.
+        string output = player.Do("wait 0.2", "press TricksToggle", "tap Dragon");
         Assert.Matches("animal action: (Pet|Happy)", output);
         Assert.Contains("with hearts", player.Screen());
         player.Do("wait 1.6");
@@ -122,8 +121,11 @@ public class GameArTests
         Assert.Equal(new Vector2(-75, 625), tricksPanel.anchoredPosition);
         player.Do("tap Treasure");
         Assert.Equal(new Vector2(0, -450), player.Find<RectTransform>("TreasureExplanationTop").anchoredPosition);
-        player.Do("back");
+        player.Do("back", "rotate landscape");
 
+        // The Menu fixes Portrait: the screen turns back and stays.
         Assert.Contains("scene loaded: Menu", player.Do("back", "wait 0.2"));
+        Assert.True(Screen.width < Screen.height);
+        Assert.Contains("screen stays as it is", player.Do("rotate landscape"));
     }
 }

@@ -253,7 +253,7 @@ public class GameLoopTests
     public void TutorialStepsShowAfterTheirDelaysFinishOnTheirEventsAndResumeOnTheNextLaunch()
     {
         using var player = new Player();
-        player.StartGame();
+        Assert.Contains("music: default-melody", player.StartGame());
         player.BuildTarget();
         string screen = player.Do("wait 1.1", "screen");
         Assert.Contains("TutorialEggText", screen);
@@ -264,7 +264,7 @@ public class GameLoopTests
         Assert.Contains("TutorialHuntText", screen);
         Assert.Contains("HuntButton", screen);
         Assert.DoesNotContain("TricksToggle", screen);
-        Assert.Equal(2, PlayerPrefs.GetInt("tutorialStepCompleted"));
+        Assert.Equal(1, PlayerPrefs.GetInt("tutorialStepCompleted"));
 
         player.Launch();
         player.Do("press PlayBtn", "wait 0.3");
@@ -274,8 +274,17 @@ public class GameLoopTests
         Assert.DoesNotContain("TricksToggle", screen);
         ShortHunt(player);
         player.Do("press HuntButton", "wait 1.3", "press WithdrawBtn");
-        Assert.Equal(3, PlayerPrefs.GetInt("tutorialStepCompleted"));
+        Assert.Equal(2, PlayerPrefs.GetInt("tutorialStepCompleted"));
         Assert.DoesNotContain("TutorialHuntText", player.Screen());
+
+        // The meat from the hunt opens the feed step; its hint goes with it once a candy is eaten.
+        Assert.Contains("TutorialFeedText", player.Do("wait 2.1", "screen"));
+        player.Do("press MeatButton");
+        Assert.Contains("FeedTapGroundText", player.Screen());
+        player.TapTable(0.4f, -0.3f);
+        player.Do("wait 6");
+        Assert.Equal(3, PlayerPrefs.GetInt("tutorialStepCompleted"));
+        Assert.DoesNotContain("FeedTapGroundText", player.Screen());
     }
 
     [Fact]
