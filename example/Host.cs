@@ -100,14 +100,15 @@ public class Host
         if (words.Length == 0)
             return;
         string argument = words.Length > 1 ? words[1] : null;
+        string rest = words.Length > 2 ? words[2] : null;
         switch (words[0])
         {
-            case "press": Pointer(argument, words.Length > 2 ? words[2] : null, true, true); break;
-            case "hold": Pointer(argument, words.Length > 2 ? words[2] : null, true, false); break;
-            case "release": Pointer(argument, words.Length > 2 ? words[2] : null, false, true); break;
+            case "press": Pointer(argument, rest, true, true); break;
+            case "hold": Pointer(argument, rest, true, false); break;
+            case "release": Pointer(argument, rest, false, true); break;
             case "tap": TapObject(argument); break;
             case "tapat": Tap(new Vector3(Number(argument), Number(words[2]), 0)); break;
-            case "type": TypeText(argument, words.Length > 2 ? words[2] : string.Empty); break;
+            case "type": TypeText(argument, rest ?? string.Empty); break;
             case "back": Input.PressKey(KeyCode.Escape); Settle(); break;
             case "swipe": Swipe(argument == "left" ? -300f : 300f); break;
             case "wait": Wait(Number(argument)); break;
