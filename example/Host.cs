@@ -193,9 +193,15 @@ public class Host
         Tap(Camera.main.WorldToScreenPoint(collider != null ? collider.bounds.center : target.transform.position));
     }
 
+    /// <summary>
+    /// A finger's plain tap: a click, and a touch that begins and ends without moving.
+    /// </summary>
     private void Tap(Vector3 screenPoint)
     {
         Input.PressMouse(screenPoint);
+        Input.AddTouch(new Touch { position = screenPoint, phase = TouchPhase.Began });
+        RunFrame();
+        Input.AddTouch(new Touch { position = screenPoint, phase = TouchPhase.Ended });
         Settle();
     }
 

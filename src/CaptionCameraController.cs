@@ -30,7 +30,8 @@ public class CaptionCameraController : MonoBehaviour
     }
 
     /// <summary>
-    /// A new render texture is made on every call, sized from screenshotCamera.
+    /// A new render texture is made on every call, sized from screenshotCamera, and the previous one
+    /// is destroyed.
     /// ScreenshotCamera.SetupCamera must have set those sizes first.
     /// </summary>
     public void SetupCamera()
@@ -43,6 +44,10 @@ public class CaptionCameraController : MonoBehaviour
             
     private void CreateNewRenderTexture()
     {
+        if (targetRenderTexture != null)
+        {
+            Destroy(targetRenderTexture);
+        }
         // 16-bit depth buffer with ARGB32 colour, matching the screenshot camera's texture.
         targetRenderTexture = new RenderTexture(screenshotCamera.TextureWidth, screenshotCamera.TextureHeight, 16, RenderTextureFormat.ARGB32);
         targetRenderTexture.Create();

@@ -17,10 +17,12 @@ public class CoinAnim : MonoBehaviour
     [SerializeField] private Vector2 destinationPoint;
     [SerializeField] private Vector2 initialPoint;
     [SerializeField] private bool moveToFinalDestination;
+    [SerializeField] private float currentToInitSpeed;
 
     public void Init()
     {
         moveToFinalDestination = false;
+        currentToInitSpeed = toInitSpeed;
         rectTransform.anchoredPosition = Vector2.zero;
         rectTransform.localScale = Vector2.one;
         // Each axis gets a value in [-1, 1] times maxDistance, so the scatter point lies inside a
@@ -51,10 +53,10 @@ public class CoinAnim : MonoBehaviour
         }
         else
         {
-            rectTransform.anchoredPosition = Vector2.MoveTowards(rectTransform.anchoredPosition, initialPoint, toInitSpeed);
+            rectTransform.anchoredPosition = Vector2.MoveTowards(rectTransform.anchoredPosition, initialPoint, currentToInitSpeed);
             // Scatter speed decays each frame; with damp 2 at 60 fps it shrinks by about 3.3% per
-            // frame. It is never restored in Init, so reused coins keep the decayed speed.
-            toInitSpeed *= (1 - Time.deltaTime * toInitSpeedDamp);
+            // frame. Init restores it, so a reused coin scatters like a new one.
+            currentToInitSpeed *= (1 - Time.deltaTime * toInitSpeedDamp);
         }
     }
 

@@ -20,8 +20,8 @@ public class EggSaver
 
     void ChooseEgg(List<int> dragonColors)
     {
-        // Scales a random value by 24. For example, 0.5 gives eye index 12.
-        int eyesColorIndex = Mathf.FloorToInt(UnityEngine.Random.value * 24f);
+        // Scales a random value by 24. For example, 0.5 gives eye index 12; a value of 1 gives 23.
+        int eyesColorIndex = Mathf.Min(Mathf.FloorToInt(UnityEngine.Random.value * 24f), 23);
         int bodyColorIndex = SelectDragonColor(dragonColors);
 
         SaveDragon(eyesColorIndex, bodyColorIndex);
@@ -29,8 +29,9 @@ public class EggSaver
 
     int SelectDragonColor(List<int> dragonColors)
     {
-        // For example, 3 colours and a random value of 0.4 give floor(1.2) = 1, the second colour.
-        int bodyColorId = Mathf.FloorToInt(dragonColors.Count * UnityEngine.Random.value);
+        // For example, 3 colours and a random value of 0.4 give floor(1.2) = 1, the second colour;
+        // a value of 1 gives the last colour.
+        int bodyColorId = Mathf.Min(Mathf.FloorToInt(dragonColors.Count * UnityEngine.Random.value), dragonColors.Count - 1);
         return dragonColors[bodyColorId];
     }
 

@@ -12,8 +12,8 @@ public class EscapePair
     public void Hide()
     {
         
-        // ReferenceEquals checks for a truly empty field, leaving an optional object to show.
-        if (ReferenceEquals(objectToShow, null))
+        // Unity's equality also treats a destroyed object as empty, leaving an optional object to show.
+        if (objectToShow == null)
         {
         }
         else

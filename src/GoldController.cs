@@ -23,10 +23,10 @@ public class GoldController : MonoBehaviour {
 	}
 
 	public void AddGold(float moneyToAdd) {
-		// The event and HaveEnoughMoney see the raw amount, but the stored gold grows by amount
-		// times multiplier: 10 at 1.5 adds 15.
+		// The stored gold grows by amount times multiplier, and the event tells that change: 10 at
+		// 1.5 adds 15.
 		currentGold += moneyToAdd * upgradedIncomeMultiplier;
-		TriggerGoldChange(moneyToAdd);
+		TriggerGoldChange(moneyToAdd * upgradedIncomeMultiplier);
 		SaveGold();
 	}
 

@@ -21,8 +21,8 @@ public class GooglePlayController : MonoBehaviour
     {
         if (!usePlayServices) { return; }
 
-        // Handlers run in the order added: login is requested before the achievements UI checks
-        // authentication.
+        // Handlers run in the order added: login is requested first. Sign-in answers later, so a
+        // screen asked for before it is done opens from its own sign-in callback.
         AchievementMenu.OnActivate += TryToLogIn;
         AchievementMenu.OnActivate += TryToShowAchievements;
         TreasureExplanation.OnOpenLeaderboards += TryToLogIn;
@@ -99,6 +99,13 @@ public class GooglePlayController : MonoBehaviour
     {
         if (!Social.localUser.authenticated)
         {
+            Social.localUser.Authenticate((bool success) =>
+            {
+                if (success)
+                {
+                    StartCoroutine(ShowLeaderboardAsync());
+                }
+            });
             return;
         }
 
@@ -128,6 +135,13 @@ public class GooglePlayController : MonoBehaviour
     {
         if (!Social.localUser.authenticated)
         {
+            Social.localUser.Authenticate((bool success) =>
+            {
+                if (success)
+                {
+                    Social.ShowAchievementsUI();
+                }
+            });
             return;
         }
 

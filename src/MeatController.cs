@@ -80,8 +80,8 @@ public class MeatController : MonoBehaviour {
 
 	public void TryToUpgradeMeatLevel() {
 		TriggerTryToUpgradeMeat();
-		// This cap is a literal 7 and does not follow maximumMeatLevel.
-		if(7 <= meatLevel) {
+		// The same cap as IsUpgradeAvailable.
+		if(maximumMeatLevel <= meatLevel) {
 			return;
 		}
 	

@@ -37,11 +37,13 @@ public class MelodyController : MonoBehaviour
 
     void SwitchToHuntMelody(float goldToAdd)
     {
+        StopAllCoroutines();
         StartCoroutine(SwitchMelodyAsync(huntMelody));
     }
 
     void SwitchToDefaultMelody()
     {
+        StopAllCoroutines();
         StartCoroutine(SwitchMelodyAsync(defaultMelody));
     }
 

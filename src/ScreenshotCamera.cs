@@ -21,6 +21,10 @@ public class ScreenshotCamera : MonoBehaviour
         // The field of view is copied so the screenshot frames the scene like the AR view.
         screenshotCamera.fieldOfView = arCamera.fieldOfView;
         SetTextureSize();
+        if (renderTexture != null)
+        {
+            Destroy(renderTexture);
+        }
         renderTexture = new RenderTexture(TextureWidth, TextureHeight, 16, RenderTextureFormat.ARGB32);
         screenshotCamera.targetTexture = renderTexture;
     }

@@ -25,6 +25,7 @@ public class SwipeTracker : MonoBehaviour
                 case TouchPhase.Began:
                     swipeFinished = false;
                     startPosition = touch.position;
+                    direction = Vector2.zero;
                     break;
                 case TouchPhase.Moved:
                     // Start minus current: a finger moving right gives a negative x, which fires

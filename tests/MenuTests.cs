@@ -36,6 +36,8 @@ public class MenuTests
         Assert.Contains("LeftArrow", output);
         Assert.Contains("FireEgg <FireEgg-sprite> (off screen)", output);
         Assert.DoesNotContain("ForestEgg <ForestEgg-sprite> (off screen)", output);
+        // A plain tap after the swipe slides nothing.
+        Assert.Contains("RightArrow", player.Do("tapat 540 960", "screen"));
 
         player.Do("press RightArrow", "wait 1.1");
         Assert.DoesNotContain("RightArrow", player.Screen());
